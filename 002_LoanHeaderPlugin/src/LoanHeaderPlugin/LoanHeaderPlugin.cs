@@ -75,7 +75,7 @@ namespace LoanHeaderPlugin
 
             if (dataObject != null)
             {
-                AppData.CdoConfig = JsonConvert.DeserializeObject<Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
+                AppData.CdoConfig = JsonConvert.DeserializeObject<global::Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
             }
         }
         #endregion
@@ -369,7 +369,7 @@ namespace LoanHeaderPlugin
 
             if (dataObject != null)
             {
-                AppData.CdoConfig = JsonConvert.DeserializeObject<Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
+                AppData.CdoConfig = JsonConvert.DeserializeObject<global::Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
             }
         }
 
@@ -379,7 +379,7 @@ namespace LoanHeaderPlugin
 
             if (dataObject != null)
             {
-                AppData.CdoConfig = JsonConvert.DeserializeObject<Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
+                AppData.CdoConfig = JsonConvert.DeserializeObject<global::Config.CDOConfig>(Encoding.UTF8.GetString(dataObject.Data));
 
                 if (AppData.CdoConfig != null)
                 {
