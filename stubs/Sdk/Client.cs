@@ -175,6 +175,3 @@ namespace EllieMae.Encompass.BusinessObjects.Users
     }
 }
 
-namespace EllieMae.Encompass.BusinessObjects.Users.Personas
-{
-}

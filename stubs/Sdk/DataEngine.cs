@@ -1,6 +1,7 @@
 // Stand-in for the host program's SDK (loan data engine and loan logs). A loan is a plain JSON
 // file: {"Guid", "Fields": {id: value}, "BorrowerPairs": [{"Id", "Borrower": {"Id", "EID"},
-// "CoBorrower": {...} or null, "Fields": {id: value}}], "Applications": [...], "Logs": {...}}.
+// "CoBorrower": {...} or null, "Fields": {id: value}}], "Lists": {name: [entry]}, "Applications":
+// [...], "Logs": {...}}. "Lists" holds the loan's repeating groups (liabilities, employers, ...).
 // A field that any pair holds is a borrower field and follows the current pair.
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace EllieMae.EMLite.DataEngine
     {
         private Dictionary<string, string> fields = new Dictionary<string, string>();
         private List<BorrowerPair> pairs = new List<BorrowerPair>();
+        private Dictionary<string, List<JToken>> lists;
         private LogList logList;
 
         public LoanData(string filePath)
@@ -71,6 +73,15 @@ namespace EllieMae.EMLite.DataEngine
             return fields.TryGetValue(id, out value) ? value ?? "" : "";
         }
 
+        /// <summary>The entries of a repeating group, by the group's name.</summary>
+        public List<JToken> GetList(string name)
+        {
+            List<JToken> list;
+            if (!lists.TryGetValue(name, out list))
+                lists[name] = list = new List<JToken>();
+            return list;
+        }
+
         public LogList GetLogList()
         {
             return logList;
@@ -105,6 +116,7 @@ namespace EllieMae.EMLite.DataEngine
                 p["Fields"].ToObject<Dictionary<string, string>>(),
                 p["Borrower"], p["CoBorrower"])).ToList();
             CurrentBorrowerPair = pairs.FirstOrDefault(p => p.Id == currentId) ?? pairs.FirstOrDefault();
+            lists = data["Lists"]?.ToObject<Dictionary<string, List<JToken>>>() ?? new Dictionary<string, List<JToken>>();
             logList = new LogList(this);
             JToken logs = data["Logs"];
             if (logs != null)
@@ -124,6 +136,7 @@ namespace EllieMae.EMLite.DataEngine
             var savedPairs = (JArray)data["BorrowerPairs"];
             foreach (BorrowerPair pair in pairs)
                 savedPairs.First(p => (string)p["Id"] == pair.Id)["Fields"] = JObject.FromObject(pair.Fields);
+            data["Lists"] = JObject.FromObject(lists);
             data["Logs"] = new JObject
             {
                 ["Disclosures"] = JArray.FromObject(logList.OfType<DisclosureTracking2015Log>()),

@@ -31,6 +31,17 @@ namespace EllieMae.Encompass.BusinessObjects.Loans
         public AttachmentList Attachments { get; }
         public LoanLog Log { get; }
 
+        public LoanItemList Liabilities => new LoanItemList(LoanData.GetList("Liabilities"));
+        public LoanItemList Mortgages => new LoanItemList(LoanData.GetList("Mortgages"));
+        public LoanItemList Deposits => new LoanItemList(LoanData.GetList("Deposits"));
+        public LoanItemList BorrowerEmployers => new LoanItemList(LoanData.GetList("BorrowerEmployers"));
+        public LoanItemList CoBorrowerEmployers => new LoanItemList(LoanData.GetList("CoBorrowerEmployers"));
+        public LoanItemList URLAAdditionalLoans => new LoanItemList(LoanData.GetList("URLAAdditionalLoans"));
+        public LoanItemList URLAGiftsGrants => new LoanItemList(LoanData.GetList("URLAGiftsGrants"));
+        public LoanItemList URLAOtherAssets => new LoanItemList(LoanData.GetList("URLAOtherAssets"));
+        public LoanItemList URLAOtherLiabilities => new LoanItemList(LoanData.GetList("URLAOtherLiabilities"));
+        public LoanItemList URLAOtherIncome => new LoanItemList(LoanData.GetList("URLAOtherIncome"));
+
         public BorrowerPairs BorrowerPairs => new BorrowerPairs(LoanData.GetBorrowerPairs().Select(p => new BorrowerPair(p)));
 
         public void Lock()
@@ -63,14 +74,14 @@ namespace EllieMae.Encompass.BusinessObjects.Loans
             this.loan = loan;
         }
 
-        public LoanField this[string id] => new LoanField(loan, id);
+        public Field this[string id] => new Field(loan, id);
     }
 
-    public class LoanField
+    public class Field
     {
         private readonly Loan loan;
 
-        internal LoanField(Loan loan, string id)
+        internal Field(Loan loan, string id)
         {
             this.loan = loan;
             ID = id;
@@ -143,6 +154,24 @@ namespace EllieMae.Encompass.BusinessObjects.Loans
         }
 
         public string ID { get; }
+    }
+
+    /// <summary>A repeating group of the loan; its entries are numbered from 1.</summary>
+    public class LoanItemList
+    {
+        private readonly List<Newtonsoft.Json.Linq.JToken> entries;
+
+        internal LoanItemList(List<Newtonsoft.Json.Linq.JToken> entries)
+        {
+            this.entries = entries;
+        }
+
+        public int Count => entries.Count;
+
+        public void RemoveAt(int index)
+        {
+            entries.RemoveAt(index - 1);
+        }
     }
 
     public class Attachment

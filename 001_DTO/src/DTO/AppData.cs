@@ -8,5 +8,14 @@ namespace DTO
     {
         public static Config.CDOConfig CdoConfig { get; set; }
         public static AuthResponse AuthResponse { get; set; } 
+
+        /// <summary>
+        /// The feature saved in the user's config as FloifyFeature; Map Floify Branch opens the
+        /// Data Sync popup for SyncUp.
+        /// </summary>
+        public enum Feature
+        {
+            SyncUp = 3
+        }
     }
 }

@@ -29,7 +29,6 @@ using System.Net.Http;
 
 using Config;
 
-using static WeldaNia.Helper;
 
 
 

@@ -130,7 +130,7 @@ namespace WeldaNia
                                 {
                                     coBorrowerSelfEmployed = flowFieldInfo;
                                 }
-                                flowFieldInfo = SetStringFormat(BindOptions(j, mappingFields, flowFieldInfo, true, y), updateFieldValue: subFieldFormat, isStagingFlow: true, encFieldId: encFieldId, title: fieldTitle, borrowerSelfEmployed: borrowerSelfEmployed, coBorrowerSelfEmployed: coBorrowerSelfEmployed);
+                                flowFieldInfo = SetStringFormat(BindOptions(j, mappingFields, flowFieldInfo, true, y), updateFieldValue: subFieldFormat, strConversion: true, encFieldId: encFieldId, fieldTitle: fieldTitle, borrowerSelfEmployed: borrowerSelfEmployed, coBorrowerSelfEmployed: coBorrowerSelfEmployed);
                                 BindControlsRemoveWhiteSpace(i, encFieldValue, flowFieldInfo, x, y, fieldTitle, mappingFields, encCtrlId, encFieldId, tabDiscrepancyCheck);
                             }
                         }

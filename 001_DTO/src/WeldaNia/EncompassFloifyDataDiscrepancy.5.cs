@@ -4,6 +4,7 @@ using EllieMae.EMLite.ClientServer;
 using System.Windows.Forms;
 using DTO;
 using EllieMae.Encompass.Forms;
+using Image = System.Drawing.Image;
 using Config;
 using System.Linq;
 using EllieMae.Encompass.BusinessObjects.Loans;

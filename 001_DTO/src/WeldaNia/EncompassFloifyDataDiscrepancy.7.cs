@@ -7,9 +7,9 @@ using EllieMae.Encompass.Forms;
 using EllieMae.EMLite.DataEngine;
 using EllieMae.EMLite.RemotingServices;
 using EllieMae.EMLite.Trading;
-using WeldaNia.DTO;
-using WeldaNia.Services;
-using WeldaNia.Config;
+using DTO;
+using Services;
+using Config;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

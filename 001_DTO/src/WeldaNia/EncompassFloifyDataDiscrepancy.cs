@@ -1,10 +1,9 @@
 using Config;
 using DTO;
 using EllieMae.EMLite.DataEngine;
+using BorrowerPair = EllieMae.EMLite.DataEngine.BorrowerPair;
 using EllieMae.Encompass.Automation;
 using EllieMae.Encompass.BusinessObjects.Loans;
-using global::Melnetia;
-using global::Floify.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

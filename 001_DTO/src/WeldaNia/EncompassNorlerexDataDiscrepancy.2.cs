@@ -2,9 +2,8 @@ using EllieMae.Encompass.BusinessObjects.Loans;
 using EllieMae.Encompass.Client;
 using EllieMae.Encompass.Forms;
 using EllieMae.Encompass.Query;
-using WeldaNia.CommonServices;
-using WeldaNia.Config;
-using WeldaNia.DTO;
+using Config;
+using DTO;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,11 +15,10 @@ using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using static EllieMae.Encompass.Forms.Form;
-using static WeldaNia.EncompassNorlerexMaritalStatus;
 
 namespace WeldaNia
 {
-    public partial class EncompassNorlerexDataDiscrepancy : EllieMae.Encompass.Forms.Form
+    public partial class EncompassFloifyDataDiscrepancy : EllieMae.Encompass.Forms.Form
     {
 
         #region Employment and Other Income Custom Grid View Data
@@ -40,7 +38,7 @@ namespace WeldaNia
                         // A section header is drawn only on the row holding the "isCurrent"
                         // subfield, so each employment block gets one header; "Y" marks it current
                         // and "N" previous.
-                        if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].NorlerexJsonPath == "isCurrent" && flowFieldInfo == "Y")
+                        if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath == "isCurrent" && flowFieldInfo == "Y")
                         {
                             // j == 49 selects the borrower header text; any other j gets the
                             // co-borrower text.
@@ -48,7 +46,7 @@ namespace WeldaNia
                             // Shifts later controls down so they sit below the header just added.
                             AdjustPositionY(i, false);
                         }
-                        else if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].NorlerexJsonPath == "isCurrent" && flowFieldInfo == "N" && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.NorlerexJsonPath == "endDate") != null && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.NorlerexJsonPath == "endDate").ToString() != string.Empty)
+                        else if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath == "isCurrent" && flowFieldInfo == "N" && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.FloifyJsonPath == "endDate") != null && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.FloifyJsonPath == "endDate").ToString() != string.Empty)
                         {
                             lblSectionHeader = BindHeader(ctrlId, i, j, xx, mappingFields, empHeader: (j == 49) ? "1b. Previous Employment and Income - Borrower" : "1b.Previous Employment and Income - CoBorrower", yy: yy);
                             AdjustPositionY(i, false);
@@ -71,7 +69,7 @@ namespace WeldaNia
                         norlerexFieldIndex = xx - borrowerOtherIncomeCount;
                         // A missing path yields an empty string rather than null, so the
                         // comparison sees no portal value.
-                        flowFieldInfo = norlerexField[norlerexFieldIndex].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].NorlerexJsonPath) != null ? SetBooleanFieldValue(norlerexField[norlerexFieldIndex].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].NorlerexJsonPath).ToString()) : String.Empty;
+                        flowFieldInfo = norlerexField[norlerexFieldIndex].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath) != null ? SetBooleanFieldValue(norlerexField[norlerexFieldIndex].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath).ToString()) : String.Empty;
                     }
                     break;
             }
@@ -86,7 +84,7 @@ namespace WeldaNia
             // xx picks the entitlement record; nothing is drawn when that record is absent.
             if (norlerexField != null && norlerexField.Count() > xx)
             {
-                var Entitlentdtg = norlerexField[xx].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].NorlerexJsonPath).ToArray();
+                var Entitlentdtg = norlerexField[xx].SelectToken(mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath).ToArray();
 
                 // Each portal entitlement entry becomes its own comparison row.
                 for (int ex = 0; ex < Entitlentdtg.Count(); ex++)
@@ -115,7 +113,7 @@ namespace WeldaNia
 
                     // The portal amount goes through the same option binding and format as the
                     // loan value so the two compare alike.
-                    flowFieldInfo = SetStringFormat(BindOptions(j, mappingFields, flowFieldInfo, true, yy), format: subFieldFormat);
+                    flowFieldInfo = SetStringFormat(BindOptions(j, mappingFields, flowFieldInfo, true, yy), updateFieldValue: subFieldFormat);
                     BindControlsRemoveWhiteSpace(i, encFieldValue, flowFieldInfo, xx, yy, fieldTitle, mappingFields, encId, encFieldId, tabDiscrepancyCheck);
                 }
             }

@@ -1,5 +1,3 @@
-using Encompass;
-using EncompassREST_CS;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -9,7 +7,7 @@ using System.Windows.Forms;
 
 namespace WeldaNia
 {
-    public partial class EncompassNorlerexDataDiscrepancy : EllieMae.Encompass.Forms.Form
+    public partial class EncompassFloifyDataDiscrepancy : EllieMae.Encompass.Forms.Form
     {
         /// <summary>
         /// Builds the header row of tab i, where 0 is the loan tab and 1 to 6 are the borrower
@@ -46,7 +44,7 @@ namespace WeldaNia
                     label2.ControlID = string.Format("{0}{1}", (object)"LblFloDataBP", (object)i);
                     pnlInfo.Controls.Insert((EllieMae.Encompass.Forms.Control)label2, new Point(1150, 20));
                     label2.Size = new Size(60, 30);
-                    label2.Text = "Norlerex Data";
+                    label2.Text = Common.Constants.FloifyData;
                     label2.Font = this.htmlBoldFont;
                     // this.chk is overwritten on each call, so it ends up holding the check box of
                     // the last tab bound.
@@ -70,7 +68,7 @@ namespace WeldaNia
             }
             catch (System.Exception ex)
             {
-                int num = (int)this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
             }
         }
 
@@ -116,7 +114,7 @@ namespace WeldaNia
             }
             catch (System.Exception ex)
             {
-                int num = (int)this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
             }
         }
 
@@ -212,7 +210,7 @@ namespace WeldaNia
             }
             catch (System.Exception ex)
             {
-                int num = (int)this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
             }
         }
 
@@ -270,7 +268,7 @@ namespace WeldaNia
             }
             catch (System.Exception ex)
             {
-                int num = (int)this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
             }
         }
 
@@ -360,7 +358,7 @@ namespace WeldaNia
             }
             catch (System.Exception ex)
             {
-                int num = (int)this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
             }
         }
 
@@ -472,7 +470,7 @@ namespace WeldaNia
                     // Example: 4 loan entries, 2 borrower and 3 co-borrower Norlerex entries give 5
                     // rows. mappingFields must hold a "coBorrowersOtherIncome" entry, or Find
                     // returns null and this throws.
-                    num1 = flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).NorlerexJsonPath) == null ? (this.Loan.URLAOtherIncome.Count > norlerexFieldCount ? this.Loan.URLAOtherIncome.Count : norlerexFieldCount) : (this.Loan.URLAOtherIncome.Count > norlerexFieldCount + flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).NorlerexJsonPath).Count<JToken>() ? this.Loan.URLAOtherIncome.Count : norlerexFieldCount + flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).NorlerexJsonPath).Count<JToken>());
+                    num1 = flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).FloifyJsonPath) == null ? (this.Loan.URLAOtherIncome.Count > norlerexFieldCount ? this.Loan.URLAOtherIncome.Count : norlerexFieldCount) : (this.Loan.URLAOtherIncome.Count > norlerexFieldCount + flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).FloifyJsonPath).Count<JToken>() ? this.Loan.URLAOtherIncome.Count : norlerexFieldCount + flow1003Info.SelectToken(mappingFields.Find((Predicate<Config.Fields>)(x => x.FieldId == "coBorrowersOtherIncome")).FloifyJsonPath).Count<JToken>());
                     break;
                 default:
                     num1 = 0;

@@ -6,8 +6,8 @@ namespace WeldaNia
     using EllieMae.Encompass.BusinessObjects;
     using EllieMae.Encompass.BusinessObjects.Loans;
     using EllieMae.Encompass.Forms;
-    using WeldaNia.Config;
-    using WeldaNia.Services;
+    using Config;
+    using Services;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;

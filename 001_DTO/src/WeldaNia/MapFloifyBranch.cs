@@ -6,8 +6,8 @@ using EllieMae.EMLite.RemotingServices;
 using EllieMae.Encompass.Automation;
 using EllieMae.Encompass.Collections;
 using EllieMae.Encompass.Forms;
-using WeldaNia.Config;
-using WeldaNia.DTO;
+using Config;
+using DTO;
 using Newtonsoft.Json;
 using EllieMae.Encompass.BusinessObjects;
 
