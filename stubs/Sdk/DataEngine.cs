@@ -182,8 +182,8 @@ namespace EllieMae.EMLite.DataEngine
             this.pair = pair;
             this.firstNameField = firstNameField;
             this.lastNameField = lastNameField;
-            Id = (string)data?["Id"];
-            EID = (string)data?["EID"];
+            Id = (string)(data as JObject)?["Id"];
+            EID = (string)(data as JObject)?["EID"];
         }
 
         public string Id { get; }
