@@ -12,36 +12,31 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Runs the host example on its own UI thread, as the start does, with a fresh work folder.
+    /// Runs the host example on one UI thread for the whole test run (Mono's Windows Forms posts
+    /// async continuations to the first UI thread), with a fresh work folder for each test.
     /// Message boxes are answered by finding the open dialog, as a user would.
     /// </summary>
     public sealed class HostRunner : IDisposable
     {
-        private readonly Thread uiThread;
+        private static Control uiAnchor;
 
-        public HostRunner(string userId = "lofficer", Action<string> prepareWorkFolder = null)
+        public HostRunner(string userId = "lofficer")
         {
-            var ready = new ManualResetEventSlim();
-            Exception failure = null;
-            uiThread = new Thread(() =>
+            if (uiAnchor == null)
             {
-                try
+                var ready = new ManualResetEventSlim();
+                var uiThread = new Thread(() =>
                 {
-                    Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")));
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-                ready.Set();
-                if (failure == null)
-                    Application.Run(Host.MainWindow);
-            });
-            uiThread.SetApartmentState(ApartmentState.STA);
-            uiThread.Start();
-            ready.Wait();
-            if (failure != null)
-                throw failure;
+                    uiAnchor = new Control();
+                    uiAnchor.CreateControl();
+                    ready.Set();
+                    Application.Run();
+                }) { IsBackground = true };
+                uiThread.SetApartmentState(ApartmentState.STA);
+                uiThread.Start();
+                ready.Wait();
+            }
+            uiAnchor.Invoke((Action)(() => Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")))));
         }
 
         public Host Host { get; private set; }
@@ -99,12 +94,13 @@ namespace Tests
 
         public void Dispose()
         {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != Host.MainWindow).ToList())
+                form.Invoke((Action)(() => form.Dispose()));
             Ui(() =>
             {
                 Host.Stop();
-                Application.ExitThread();
+                Host.MainWindow.Dispose();
             });
-            uiThread.Join();
         }
     }
 }

@@ -80,6 +80,8 @@ namespace ApiStandIn
         public bool Reply(int status, string contentType, byte[] content)
         {
             context.Response.StatusCode = status;
+            // No connection outlives its request, so stopping the listener leaves none behind.
+            context.Response.KeepAlive = false;
             if (content != null)
             {
                 context.Response.ContentType = contentType;

@@ -68,6 +68,8 @@ namespace HostExample
                 Directory.Delete(WorkFolder, true);
             CopyFolder(Path.Combine(repositoryRoot, "stubs", "data"), WorkFolder);
             CopyFolder(Path.Combine(repositoryRoot, "001_DTO", "CustomDataObjects"), Path.Combine(WorkFolder, "dataobjects", "company"));
+            // The host runs in the work folder, so relative paths such as the config's log file land there.
+            Directory.SetCurrentDirectory(WorkFolder);
 
             var config = JObject.Parse(File.ReadAllText(Path.Combine(WorkFolder, "dataobjects", "company", "Melnetia.Floify.json")));
             var server = new Uri((string)config["EncompassServiceConfig"]["EncompassAPIServer"]);
@@ -124,7 +126,7 @@ namespace HostExample
         public void Popup(string formName, string title, int width, int height)
         {
             InputForm form = InputForm.Open(FindLayout(formName));
-            var dialog = new Form { Text = title, ClientSize = new Size(width, height), FormBorderStyle = FormBorderStyle.FixedDialog, AutoScroll = true };
+            var dialog = new Form { Text = title, Tag = form, ClientSize = new Size(width, height), FormBorderStyle = FormBorderStyle.FixedDialog, AutoScroll = true };
             dialog.Controls.Add(form.Native);
             dialog.Show(MainWindow);
         }

@@ -65,12 +65,12 @@ namespace EllieMae.EMLite.DataEngine
             SetField(id, value);
         }
 
+        /// <summary>Null for a field that the loan's data does not hold.</summary>
         public string GetFieldForPair(string id, BorrowerPair pair)
         {
             string value;
-            if (IsBorrowerField(id))
-                return pair.Fields.TryGetValue(id, out value) ? value ?? "" : "";
-            return fields.TryGetValue(id, out value) ? value ?? "" : "";
+            (IsBorrowerField(id) ? pair.Fields : fields).TryGetValue(id, out value);
+            return value;
         }
 
         /// <summary>The entries of a repeating group, by the group's name.</summary>

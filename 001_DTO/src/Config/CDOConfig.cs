@@ -82,6 +82,11 @@ namespace Config
         /// Nullable, so a missing setting can be told apart from zero.
         /// </summary>
         public int? FloifyFeature { get; set; }
+
+        public List<string> OptedInIDPersonas { get; set; }
+        public List<string> OptedInICDPersonas { get; set; }
+        public string OptedInIDMilestone { get; set; }
+        public string OptedInICDMilestone { get; set; }
     }
 
     public class FlowResponse

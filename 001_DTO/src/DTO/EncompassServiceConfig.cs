@@ -39,5 +39,12 @@ namespace DTO
         /// Whether co-borrower handling is turned on for this setup.
         /// </summary>
         public bool CoBorrower { get; set; }
+
+        //Closing Documents
+        public string GetClosingPlanCode { get; set; }
+        public string GenerateClosingLoanAudit { get; set; }
+        public string GetClosingLoanAudit { get; set; }
+        public string CreateClosingDocumentOrder { get; set; }
+        public string GetClosingDocumentOrderStatus { get; set; }
     }
 }

@@ -124,7 +124,7 @@ namespace WeldaNia
         {
             // The co-borrower check looks at the two loan fields that AddControls reads into
             // coFirstName and coLastName. Either one being non-empty counts.
-            if ((EncompassApplication.CurrentLoan.Fields["4004"].Value != null & !EncompassApplication.CurrentLoan.Fields["4004"].Value.ToString().Equals(string.Empty)) || (EncompassApplication.CurrentLoan.Fields["4006"].Value != null & !EncompassApplication.CurrentLoan.Fields["4006"].Value.ToString().Equals(string.Empty)))
+            if ((EncompassApplication.CurrentLoan.Fields["4004"].Value != null && !EncompassApplication.CurrentLoan.Fields["4004"].Value.ToString().Equals(string.Empty)) || (EncompassApplication.CurrentLoan.Fields["4006"].Value != null && !EncompassApplication.CurrentLoan.Fields["4006"].Value.ToString().Equals(string.Empty)))
             {
                 coBorrower = true;
             }

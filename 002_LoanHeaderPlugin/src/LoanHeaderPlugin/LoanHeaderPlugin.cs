@@ -163,6 +163,7 @@ namespace LoanHeaderPlugin
                     btnFloifyEncompassDataSync.Location = new System.Drawing.Point(423, 3);
                     btnFloifyEncompassDataSync.Size = new System.Drawing.Size(175, 23);
                     btnFloifyEncompassDataSync.Click += FloifyEncompassDataSync_Click;
+                    panel.Controls.RemoveByKey(btnFloifyEncompassDataSync.Name);
                     panel.Controls.Add(btnFloifyEncompassDataSync);
 
                     // The loan reference is refreshed from the form before checking the user's
@@ -215,6 +216,7 @@ namespace LoanHeaderPlugin
                             btnKickICD.Text = "Kick off ICD";
                             btnKickICD.Location = new System.Drawing.Point(423, 3);
                             btnKickICD.Size = new System.Drawing.Size(90, 23);
+                            btnKickICD.Click -= this.FloifyKickICD_Click;
                             btnKickICD.Click += this.FloifyKickICD_Click;
                             this.SetICDButton();
                             panel.Controls.Add(btnKickICD);
@@ -226,6 +228,7 @@ namespace LoanHeaderPlugin
                             btnKickID.Text = "Kick off Initial Disclosures";
                             btnKickID.Location = new System.Drawing.Point(423, 3);
                             btnKickID.Size = new System.Drawing.Size(175, 23);
+                            btnKickID.Click -= this.FloifyKickInitialDisclosure_Click;
                             btnKickID.Click += this.FloifyKickInitialDisclosure_Click;
                             this.SetIDButton();
                             panel.Controls.Add(btnKickID);
@@ -293,9 +296,9 @@ namespace LoanHeaderPlugin
             // A non-blank 4004 or 4006 marks the loan as having a co-borrower. That choice sets
             // the CoBorrower flag written to the user CDO and the popup height (657 vs 420).
             if ((EncompassApplication.CurrentLoan.Fields["4004"].Value != null 
-                & !EncompassApplication.CurrentLoan.Fields["4004"].Value.ToString().Equals(string.Empty))
+                && !EncompassApplication.CurrentLoan.Fields["4004"].Value.ToString().Equals(string.Empty))
                 || (EncompassApplication.CurrentLoan.Fields["4006"].Value != null 
-                & !EncompassApplication.CurrentLoan.Fields["4006"].Value.ToString().Equals(string.Empty)))
+                && !EncompassApplication.CurrentLoan.Fields["4006"].Value.ToString().Equals(string.Empty)))
             {
                 coBorrower = true;
             }
