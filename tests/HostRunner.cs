@@ -27,7 +27,13 @@ namespace Tests
             {
                 try
                 {
-                    Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")));
+                    // Mono's WindowsFormsSynchronizationContext posts (await continuations) through one static
+                    // control made on the first UI thread; each runner's thread takes it over.
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    var invoker = new Control();
+                    invoker.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, invoker);
+                    Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")), prepareWorkFolder);
                 }
                 catch (Exception ex)
                 {

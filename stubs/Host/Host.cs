@@ -46,12 +46,13 @@ namespace HostExample
             return folder.FullName;
         }
 
-        public static Host Start(string repositoryRoot, string userId, string workFolder = null)
+        /// <summary>prepare, if given, may change the work folder's data before the session starts.</summary>
+        public static Host Start(string repositoryRoot, string userId, string workFolder = null, Action<string> prepare = null)
         {
             var host = new Host(repositoryRoot, workFolder ?? Path.Combine(Path.GetTempPath(), "loan-header-host"));
             try
             {
-                host.Run(userId);
+                host.Run(userId, prepare);
             }
             catch
             {
@@ -61,13 +62,14 @@ namespace HostExample
             return host;
         }
 
-        private void Run(string userId)
+        private void Run(string userId, Action<string> prepare)
         {
             // A fresh copy of the stand-in data each start; the company objects ship with 001_DTO.
             if (Directory.Exists(WorkFolder))
                 Directory.Delete(WorkFolder, true);
             CopyFolder(Path.Combine(repositoryRoot, "stubs", "data"), WorkFolder);
             CopyFolder(Path.Combine(repositoryRoot, "001_DTO", "CustomDataObjects"), Path.Combine(WorkFolder, "dataobjects", "company"));
+            prepare?.Invoke(WorkFolder);
 
             var config = JObject.Parse(File.ReadAllText(Path.Combine(WorkFolder, "dataobjects", "company", "Melnetia.Floify.json")));
             var server = new Uri((string)config["EncompassServiceConfig"]["EncompassAPIServer"]);

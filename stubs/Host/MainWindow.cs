@@ -18,7 +18,8 @@ namespace HostExample
         private readonly CheckBox allFormBox = new CheckBox { Name = "allFormBox", Text = "All Forms", Location = new Point(6, 6) };
         private readonly CheckBox chkAlphaForms = new CheckBox { Name = "chkAlphaForms", Text = "A-Z", Location = new Point(120, 6) };
         private readonly ListBox formList = new ListBox { Name = "formList", Location = new Point(6, 36), Size = new Size(220, 500) };
-        private readonly Panel formHost = new Panel { Name = "formHost", Location = new Point(250, 40), Size = new Size(1000, 600), AutoScroll = true };
+        // Hidden until an input form is shown, so that it does not cover what a plug-in adds to the tab (the loader).
+        private readonly Panel formHost = new Panel { Name = "formHost", Location = new Point(250, 40), Size = new Size(1000, 600), AutoScroll = true, Visible = false };
 
         public MainWindow(Host host)
         {
@@ -67,6 +68,7 @@ namespace HostExample
             formHost.Controls.Clear();
             formHost.Controls.Add(form.Native);
             formHost.Tag = form;
+            formHost.Visible = true;
         }
 
         /// <summary>The input form shown in the main window.</summary>

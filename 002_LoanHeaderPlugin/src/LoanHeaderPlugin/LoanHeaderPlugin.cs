@@ -572,7 +572,7 @@ namespace LoanHeaderPlugin
                                 {
                                     if (string.IsNullOrEmpty(planCodeInfo))
                                     {
-                                        PlanCodeList dtoPlanCodeList = await this.GetPlanCode(true);
+                                        PlanCodeList dtoPlanCodeList = await this.GetPlanCode(false);
 
                                         if (dtoPlanCodeList != null && dtoPlanCodeList.Plan != null && dtoPlanCodeList.Plan.Count > 0)
                                         {
@@ -1475,7 +1475,7 @@ namespace LoanHeaderPlugin
                     {
                         // Only messages with severity "Required" are listed. Each lists all its
                         // field ids joined by commas, then the description.
-                        var allFileds = String.Join(",", message.Fields);
+                        var allFileds = String.Join(",", message.Fields ?? new List<string>());
                         reqLoanAuditStatusMessage = reqLoanAuditStatusMessage + "\nField Id : " + allFileds + " - " + message.Description;
                     }
                 }
@@ -1500,19 +1500,19 @@ namespace LoanHeaderPlugin
                 {
                     if (message.Severity.Equals("Required"))
                     {
-                        var allFileds = String.Join(",", message.Fields);
+                        var allFileds = String.Join(",", message.Fields ?? new List<string>());
                         reqLoanAuditStatusMessage = reqLoanAuditStatusMessage + "\nField Id : " + allFileds + " - " + message.Description;
                     }
                 }
 
                 // The "Compliance Review Result" header is added once, before the first required
                 // compliance message, and not at all if there are none.
-                foreach (var message in loanAuditInfo.ComplianceReviewResult.AuditRuleMessages)
+                foreach (var message in loanAuditInfo.ComplianceReviewResult?.AuditRuleMessages ?? new List<AuditRuleMessage>())
                 {
                     if (message.Severity.Equals("Required"))
                     {
                         reqLoanAuditStatusMessage = complianceReview == false ? reqLoanAuditStatusMessage + "\n\nCompliance Review Result:" : reqLoanAuditStatusMessage;
-                        var allFileds = String.Join(",", message.Fields);
+                        var allFileds = String.Join(",", message.Fields ?? new List<string>());
                         reqLoanAuditStatusMessage = reqLoanAuditStatusMessage + "\nField Id : " + allFileds + " - " + message.Description;
                         complianceReview = true;
                     }
@@ -1977,7 +1977,7 @@ namespace LoanHeaderPlugin
                 this.Alert("ErrStackTrace=" + ex.StackTrace);
             }
 
-            return true;
+            return false;
         }
 
         private DisclosureTrackingFormItem.FormType SetFormType(Document document)
