@@ -20,7 +20,7 @@ namespace Tests
     {
         private static Control uiAnchor;
 
-        public HostRunner(string userId = "lofficer")
+        public HostRunner(string userId = "lofficer", Action<string> prepareWorkFolder = null)
         {
             if (uiAnchor == null)
             {
@@ -36,7 +36,7 @@ namespace Tests
                 uiThread.Start();
                 ready.Wait();
             }
-            uiAnchor.Invoke((Action)(() => Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")))));
+            uiAnchor.Invoke((Action)(() => Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")), prepareWorkFolder)));
         }
 
         public Host Host { get; private set; }
