@@ -25,6 +25,9 @@ namespace Tests
             Exception failure = null;
             uiThread = new Thread(() =>
             {
+                // Mono's WinForms context posts to the process's first UI thread, gone after the first runner.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new UiContext(new Control()));
                 try
                 {
                     Host = Host.Start(Host.FindRepositoryRoot(), userId, Path.Combine(Path.GetTempPath(), "loan-header-tests", Guid.NewGuid().ToString("N")));
@@ -95,6 +98,22 @@ namespace Tests
                 Thread.Sleep(100);
             }
             throw new TimeoutException("No message box");
+        }
+
+        /// <summary>Runs awaited continuations on this runner's UI thread, through a control made on it.</summary>
+        private sealed class UiContext : SynchronizationContext
+        {
+            private readonly Control control;
+
+            public UiContext(Control control)
+            {
+                this.control = control;
+                control.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
+            public override void Send(SendOrPostCallback d, object state) => control.Invoke(d, state);
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         public void Dispose()

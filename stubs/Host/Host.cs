@@ -111,14 +111,19 @@ namespace HostExample
                 .FirstOrDefault(f => (string)JObject.Parse(File.ReadAllText(f))["Name"] == formName);
         }
 
-        /// <summary>Shows an input form in the main window, or a host form in a window of its own.</summary>
+        /// <summary>Shows an input form in the main window, or a host form in a window of its own; on the window's thread.</summary>
         public void GoToForm(string formName)
         {
+            if (MainWindow.InvokeRequired)
+            {
+                MainWindow.Invoke((Action<string>)GoToForm, formName);
+                return;
+            }
             string layout = FindLayout(formName);
             if (layout == null)
                 OpenForm(formName);
             else
-                MainWindow.ShowInputForm(InputForm.Open(layout));
+                InputForm.Open(layout, MainWindow.ShowInputForm);
         }
 
         public void Popup(string formName, string title, int width, int height)

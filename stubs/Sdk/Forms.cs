@@ -54,7 +54,8 @@ namespace EllieMae.Encompass.Forms
         }
 
         public bool Enabled { get { return Native.Enabled; } set { Native.Enabled = value; } }
-        public Size Size { get { return Native.Size; } set { Native.Size = value; } }
+        /// <summary>A label or button sizes itself to its text until it is given a size.</summary>
+        public Size Size { get { return Native.Size; } set { if (!(this is ContainerControl)) Native.AutoSize = false; Native.Size = value; } }
         public Point Position { get { return Native.Location; } set { Native.Location = value; } }
         public Color BackColor { get { return Native.BackColor; } set { Native.BackColor = value; } }
         public Color ForeColor { get { return Native.ForeColor; } set { Native.ForeColor = value; } }
@@ -79,7 +80,7 @@ namespace EllieMae.Encompass.Forms
 
     public class Label : ContentControl
     {
-        public Label() : base(new WinForms.Label { AutoSize = false })
+        public Label() : base(new WinForms.Label { AutoSize = true })
         {
         }
     }
@@ -103,7 +104,7 @@ namespace EllieMae.Encompass.Forms
         private readonly WinForms.ToolTip toolTip = new WinForms.ToolTip();
         private string hoverText;
 
-        public Button() : base(new WinForms.Button())
+        public Button() : base(new WinForms.Button { AutoSize = true })
         {
             Native.Click += (s, e) => Click?.Invoke(this, e);
         }
@@ -300,9 +301,10 @@ namespace EllieMae.Encompass.Forms
         public BorderStyle BorderStyle { get; set; }
     }
 
+    /// <summary>Grows to show all its controls, as the host's page does; it never shrinks below its size.</summary>
     public class Panel : ContainerControl
     {
-        public Panel() : base(new WinForms.Panel())
+        public Panel() : base(new WinForms.Panel { AutoSize = true })
         {
         }
     }
@@ -341,9 +343,9 @@ namespace EllieMae.Encompass.Forms
 
         /// <summary>
         /// Host side: creates the form's class named by the layout, adds the layout's controls,
-        /// calls CreateControls() and raises Load.
+        /// calls CreateControls(), shows the form (show) and raises Load.
         /// </summary>
-        public static Form Open(string layoutFile)
+        public static Form Open(string layoutFile, Action<Form> show = null)
         {
             JObject layout = JObject.Parse(File.ReadAllText(layoutFile));
             string className = (string)layout["Class"];
@@ -354,6 +356,7 @@ namespace EllieMae.Encompass.Forms
             form.Size = new Size((int?)layout["Width"] ?? 876, (int?)layout["Height"] ?? 600);
             AddLayoutControls(form, layout["Controls"]);
             form.CreateControls();
+            show?.Invoke(form);
             form.Load?.Invoke(form, EventArgs.Empty);
             return form;
         }

@@ -115,7 +115,7 @@ namespace WeldaNia
                 {
                     // Counts realEstate entries for this pair. If the token is missing,
                     // SelectToken returns null and ToList throws, which aborts the whole update.
-                    var noOfFlowLiability = multipleFlows1003Info[i].SelectToken("realEstate").ToList().Count();
+                    var noOfFlowLiability = multipleFlows1003Info.ContainsKey(i) ? multipleFlows1003Info[i].SelectToken("realEstate").ToList().Count() : 0;
                     // Pair-level fields are written to whichever borrower pair is active, so each
                     // pair has to be selected before its fields are written.
                     loanData.SetBorrowerPair(loanData.GetBorrowerPairs()[i]);

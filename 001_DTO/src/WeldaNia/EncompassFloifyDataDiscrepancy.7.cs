@@ -104,7 +104,7 @@ namespace WeldaNia
         private string borrowerFaceToFaceInterview = string.Empty;
         private string coBorrowerFaceToFaceInterview = string.Empty;
 
-        private List<JObject> multipleFlows1003Info = new List<JObject>();
+        private Dictionary<int, JObject> multipleFlows1003Info = new Dictionary<int, JObject>();
 
         /// <summary>
         /// CurrentBPair, borrowerPairs and loanData start null, unlike the collections above, which
@@ -113,8 +113,8 @@ namespace WeldaNia
         private BorrowerPair CurrentBPair = null;
         private BorrowerPair[] borrowerPairs = null;
         private JObject flow1003Info = new JObject();
-        private HTMLFont htmlBoldFont;
-        private HTMLFont htmlNormalFont;
+        private HTMLFont htmlBoldFont = new HTMLFont();
+        private HTMLFont htmlNormalFont = new HTMLFont();
         private LoanData loanData = null;
         private DataObject dataObject = new DataObject();
 

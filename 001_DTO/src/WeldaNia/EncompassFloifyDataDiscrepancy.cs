@@ -290,7 +290,7 @@ namespace WeldaNia
                         // Each pair's 1003 data is kept only on the first pass, so revisiting a
                         // tab does not add duplicates.
                         if (bPairTabDiscrepancyChk)
-                            multipleFlows1003Info.Add(flow1003Info);
+                            multipleFlows1003Info[i] = flow1003Info;
                         discrepancy = false;
 
                         int j = i + 1;
@@ -314,13 +314,13 @@ namespace WeldaNia
                     }
                     else
                     {
-                        BindValidationMappingText($"Download failed. Loan#={loanNumber} does not exist.", i);
+                        BindValidationMappingText($"Download failed. Loan#={loanNumber} does not exist.", i + 1);
                         DisableLoader();
                     }
                 }
                 else
                 {
-                    BindValidationMappingText("Borrower Pair Id doesn't match with Borrower Pair", i);
+                    BindValidationMappingText("Borrower Pair Id doesn't match with Borrower Pair", i + 1);
                 }
             }
             else
