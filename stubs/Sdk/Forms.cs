@@ -375,6 +375,8 @@ namespace EllieMae.Encompass.Forms
                     ((GroupBox)control).Title = (string)item["Text"];
                 foreach (string option in item["Options"] ?? new JArray())
                     ((DropdownBox)control).Options.Add(option, option);
+                if (item["Options"] != null)
+                    ((DropdownBox)control).SelectedIndex = 0;
                 parent.Controls.Insert(control, new Point((int?)item["X"] ?? 0, (int?)item["Y"] ?? 0));
                 if (control is ContainerControl)
                     AddLayoutControls((ContainerControl)control, item["Controls"]);
