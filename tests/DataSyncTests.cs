@@ -124,18 +124,16 @@ namespace Tests
         [Fact]
         public void SyncPopupIsShortForLoanWhoseCoBorrowerFieldsAreUnset()
         {
-            using (var run = new HostRunner())
+            var unsetCoBorrower = HostRunner.EditJson("loans/sample-loan.json", loan =>
             {
-                string loanFile = Directory.GetFiles(Path.Combine(run.Host.WorkFolder, "loans")).Single();
-                JObject loan = JObject.Parse(File.ReadAllText(loanFile));
                 foreach (JObject pair in loan["BorrowerPairs"].Select(p => p["Fields"]))
                 {
                     pair.Remove("4004");
                     pair.Remove("4006");
                 }
-                File.WriteAllText(loanFile, loan.ToString());
-                run.Ui(() => run.Host.Loan.Refresh());
-
+            });
+            using (var run = new HostRunner(prepareWorkFolder: unsetCoBorrower))
+            {
                 SaveBranch(run, MapBranchAfterFirstClick(run), "Melnetia Springfield");
                 run.AnswerMessageBox();
 
@@ -170,14 +168,13 @@ namespace Tests
         [Fact]
         public void SyncFormShowsBorrowerMailForCoBorrowerSharingIt()
         {
-            using (var run = new HostRunner())
+            var sharedMail = HostRunner.EditJson("portal.json", portal =>
             {
-                string store = Path.Combine(run.Host.WorkFolder, "portal.json");
-                JObject portal = JObject.Parse(File.ReadAllText(store));
                 portal.SelectToken("Loans[0].BorrowerPair.borrowerPairs[0].coBorrower")["sharesEmailAddress"] = true;
                 portal.SelectToken("Loans[0].BorrowerPair")["coMail"] = "";
-                File.WriteAllText(store, portal.ToString());
-
+            });
+            using (var run = new HostRunner(prepareWorkFolder: sharedMail))
+            {
                 SaveBranch(run, MapBranchAfterFirstClick(run), "Melnetia Springfield");
                 run.AnswerMessageBox();
                 InputForm form = ComparedSyncForm(run);
@@ -188,13 +185,9 @@ namespace Tests
         [Fact]
         public void SyncFormReportsPortalRefusingWrongCredentials()
         {
-            using (var run = new HostRunner())
+            using (var run = new HostRunner(prepareWorkFolder: HostRunner.EditJson("portal.json", portal => portal.SelectToken("Branches[0]")["XAPIKEY"] = "revoked")))
             {
                 SaveBranch(run, MapBranchAfterFirstClick(run), "Melnetia Springfield");
-                string store = Path.Combine(run.Host.WorkFolder, "portal.json");
-                JObject portal = JObject.Parse(File.ReadAllText(store));
-                portal.SelectToken("Branches[0]")["XAPIKEY"] = "revoked";
-                File.WriteAllText(store, portal.ToString());
                 run.AnswerMessageBox();
 
                 Assert.Contains("Unauthorized", run.AnswerMessageBox());

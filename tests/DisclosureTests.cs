@@ -21,7 +21,6 @@ namespace Tests
         {
             using (var run = new HostRunner())
             {
-                long logStart = LogLength();
                 Click(run, ID);
                 string list = run.AnswerMessageBox(DialogResult.Yes, 60);
                 Assert.Equal("Plan Code Info: CONV-FIXED-1\n\nInitial Disclosure Document List:\nLoan Estimate\nIntent to Proceed\n\nDo you want to proceed to send the Initial Disclosure?", list);
@@ -35,7 +34,7 @@ namespace Tests
                 AssertLogs(run, loan, "DisclosedForLE", "LE Initial", "Loan Estimate, Intent to Proceed");
                 Assert.False(run.Ui(() => run.FindMain(ID).Enabled));
                 Assert.True(run.Ui(() => run.FindMain(ICD).Enabled));
-                Assert.Contains("Initial Disclosure process is completed for Applicant: Alan Jones", LogSince(logStart));
+                Assert.Contains("Initial Disclosure process is completed for Applicant: Alan Jones", LogText());
             }
         }
 
@@ -66,14 +65,13 @@ namespace Tests
             Action<string> prepare = Set("loans/sample-loan.json", "Fields['MS.STATUS']", milestone) + Set("loans/sample-loan.json", "Fields['" + blank + "']", "");
             using (var run = new HostRunner(prepareWorkFolder: prepare))
             {
-                long logStart = LogLength();
                 Click(run, button);
                 string alert = run.AnswerMessageBox(DialogResult.OK, 60);
                 Assert.StartsWith("Please update these required fields and try again :\n", alert);
                 Assert.Contains(listed, alert);
                 WaitForEnd(run, false);
 
-                Assert.Single(Regex.Matches(LogSince(logStart), "Process Started for Borrower Pair"));
+                Assert.Single(Regex.Matches(LogText(), "Process Started for Borrower Pair"));
                 Assert.Empty(SavedLoan(run)["Logs"]["Disclosures"]);
                 Assert.Equal("[]", Locks(run));
             }
@@ -109,13 +107,7 @@ namespace Tests
 
         private static Action<string> Set(string file, string path, string value)
         {
-            return folder =>
-            {
-                string name = Path.Combine(folder, file);
-                JObject data = JObject.Parse(File.ReadAllText(name));
-                data.SelectToken(path).Replace(value);
-                File.WriteAllText(name, data.ToString());
-            };
+            return HostRunner.EditJson(file, data => data.SelectToken(path).Replace(value));
         }
 
         private static void Click(HostRunner run, string name)
@@ -164,8 +156,7 @@ namespace Tests
 
         private static string LogPath => Path.GetFullPath(PluginAppData.CdoConfig.EncompassServiceConfig.LogFilePath);
 
-        private static long LogLength() => File.Exists(LogPath) ? new FileInfo(LogPath).Length : 0;
-
-        private static string LogSince(long start) => File.ReadAllText(LogPath).Substring((int)start);
+        /// <summary>The log file of this host's work folder, where the run starts with none.</summary>
+        private static string LogText() => File.ReadAllText(LogPath);
     }
 }

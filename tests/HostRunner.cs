@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using HostExample;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,6 +41,18 @@ namespace Tests
         }
 
         public Host Host { get; private set; }
+
+        /// <summary>A prepareWorkFolder step: changes one JSON file of the work folder's copy.</summary>
+        public static Action<string> EditJson(string file, Action<JObject> change)
+        {
+            return folder =>
+            {
+                string name = Path.Combine(folder, file);
+                JObject data = JObject.Parse(File.ReadAllText(name));
+                change(data);
+                File.WriteAllText(name, data.ToString());
+            };
+        }
 
         public T Ui<T>(Func<T> func)
         {

@@ -2,6 +2,7 @@
 // work folder, starts the API stand-in, creates the session and the main window, creates every
 // [Plugin] class, raises Login, opens the sample loan and selects the loan tab.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -35,7 +36,6 @@ namespace HostExample
         public string WorkFolder { get; }
         public MainWindow MainWindow { get; private set; }
         public Loan Loan { get; private set; }
-        public object[] Plugins { get; private set; }
 
         /// <summary>The folder that holds stubs/data, found upwards from the program.</summary>
         public static string FindRepositoryRoot()
@@ -91,8 +91,8 @@ namespace HostExample
 
             Assembly plugin = Assembly.Load("LoanHeaderPlugin");
             Assembly.Load("WeldaNia");
-            Plugins = plugin.GetTypes().Where(t => t.GetCustomAttributes(typeof(PluginAttribute), false).Any())
-                .Select(Activator.CreateInstance).ToArray();
+            foreach (Type type in plugin.GetTypes().Where(t => t.GetCustomAttributes(typeof(PluginAttribute), false).Any()))
+                Activator.CreateInstance(type);
             EncompassApplication.RaiseLogin();
 
             Loan = new Loan(session, Directory.GetFiles(Path.Combine(WorkFolder, "loans"), "*.json").OrderBy(f => f).First());
@@ -108,11 +108,18 @@ namespace HostExample
             EncompassApplication.Reset();
         }
 
+        /// <summary>The input forms' layout files (shipped with 001_DTO) by form name.</summary>
+        public Dictionary<string, string> Layouts()
+        {
+            return Directory.GetFiles(Path.Combine(repositoryRoot, "001_DTO", "Forms"), "*.json")
+                .ToDictionary(f => (string)JObject.Parse(File.ReadAllText(f))["Name"]);
+        }
+
         /// <summary>The layout of an input form by its name, or null for a form of the host's own.</summary>
         public string FindLayout(string formName)
         {
-            return Directory.GetFiles(Path.Combine(repositoryRoot, "001_DTO", "Forms"), "*.json")
-                .FirstOrDefault(f => (string)JObject.Parse(File.ReadAllText(f))["Name"] == formName);
+            string layout;
+            return Layouts().TryGetValue(formName, out layout) ? layout : null;
         }
 
         /// <summary>Shows an input form in the main window, or a host form in a window of its own; on the window's thread.</summary>

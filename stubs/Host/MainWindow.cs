@@ -1,10 +1,8 @@
 // The host example's main window, with the named controls that the two parts look up.
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Newtonsoft.Json.Linq;
 using InputForm = EllieMae.Encompass.Forms.Form;
 
 namespace HostExample
@@ -50,8 +48,7 @@ namespace HostExample
         /// <summary>The input forms by name; "All Forms" adds the host's own, "A-Z" sorts them.</summary>
         private void ListForms()
         {
-            var names = Directory.GetFiles(Path.Combine(Host.FindRepositoryRoot(), "001_DTO", "Forms"), "*.json")
-                .Select(f => (string)JObject.Parse(File.ReadAllText(f))["Name"]).ToList();
+            var names = host.Layouts().Keys.ToList();
             if (allFormBox.Checked)
                 names.AddRange(HostForms);
             formList.Items.Clear();
