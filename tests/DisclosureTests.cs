@@ -105,6 +105,20 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void DocumentOrderStatusErrorIsShownAndNextPairStillRuns()
+        {
+            using (var run = new HostRunner(prepareWorkFolder: Set("dataobjects/company/Melnetia.Floify.json", "EncompassServiceConfig.GetDocumentOrderStatus", "document-orders/lost-{0}")))
+            {
+                Click(run, ID);
+                Assert.StartsWith("Not Found : No document order lost-", run.AnswerMessageBox(DialogResult.OK, 60));
+                Assert.StartsWith("Not Found : No document order lost-", run.AnswerMessageBox(DialogResult.OK, 60));
+                WaitForEnd(run, false);
+                Assert.Equal(2, Regex.Matches(LogText(), "Process Started for Borrower Pair").Count);
+                Assert.Equal("[]", Locks(run));
+            }
+        }
+
         private static Action<string> Set(string file, string path, string value)
         {
             return HostRunner.EditJson(file, data => data.SelectToken(path).Replace(value));

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using EllieMae.Encompass.Automation;
+using Newtonsoft.Json.Linq;
 using DataObject = EllieMae.Encompass.BusinessObjects.DataObject;
 using Xunit;
 
@@ -33,6 +34,17 @@ namespace Tests
                 run.WaitFor(() => run.Host.MainWindow.Controls.Find("btnFloifyEncompassDataSync", true).Any(), "the Data Sync button");
                 Assert.Null(run.FindMain("btnFloifyKickInitialDisclosure"));
                 Assert.Null(run.FindMain("btnFloifyKickOffICD"));
+            }
+        }
+
+        [Fact]
+        public void LoanTabShowsKickOffButtonForUserHoldingLaterOptedInPersona()
+        {
+            var optIn = HostRunner.EditJson("dataobjects/company/Melnetia.Floify.json", config => config["OptedInIDPersonas"] = new JArray("Loan Officer", "Processor"));
+            using (var run = new HostRunner("processor", optIn))
+            {
+                run.WaitFor(() => run.Host.MainWindow.Controls.Find("btnFloifyEncompassDataSync", true).Any(), "the Data Sync button");
+                Assert.NotNull(run.FindMain("btnFloifyKickInitialDisclosure"));
             }
         }
 

@@ -173,7 +173,7 @@ namespace LoanHeaderPlugin
                     bool IsPersonaFoundForIDFloify = false;
                     bool IsPersonaFoundForICDFloify = false;
 
-                    var user = this.loan.Session.GetCurrentUser()?.Personas;
+                    var user = this.loan?.Session?.GetCurrentUser()?.Personas;
 
                     if (this.loan != null && this.loan.Session != null && this.loan.Session.UserID != null && AppData.CdoConfig != null && user != null)
                     {
@@ -185,11 +185,11 @@ namespace LoanHeaderPlugin
 
                                 if (persona != null)
                                 {
-                                    // Only the first configured persona name that resolves on the
-                                    // server decides the result. Later names in the list are never
-                                    // checked, even if the user holds one of them.
+                                    // The first configured persona that the user holds decides the
+                                    // result; names that do not resolve on the server are skipped.
                                     IsPersonaFoundForIDFloify = user.Contains(persona);
-                                    break;
+                                    if (IsPersonaFoundForIDFloify)
+                                        break;
                                 }
                             }
                         }
@@ -202,10 +202,11 @@ namespace LoanHeaderPlugin
 
                                 if (persona != null)
                                 {
-                                    // Same rule as for initial disclosures: the first persona name
-                                    // that resolves decides, and the loop stops there.
+                                    // Same rule as for initial disclosures: the loop stops at the
+                                    // first persona that the user holds.
                                     IsPersonaFoundForICDFloify = user.Contains(persona);
-                                    break;
+                                    if (IsPersonaFoundForICDFloify)
+                                        break;
                                 }
                             }
                         }
@@ -436,9 +437,7 @@ namespace LoanHeaderPlugin
                 }
 
                 await Task.Delay(2000);
-                // The retry passes feature 0. With mapBranch false GoToForm then does nothing, so
-                // only a branch-mapping request is actually retried.
-                this.GoToForm(mapBranch, 0);
+                this.GoToForm(mapBranch, feature);
             }
         }
 
@@ -660,7 +659,7 @@ namespace LoanHeaderPlugin
 
                                                                             DocumentOrderInfo documentOrderInfo = await this.GetDocumentOrderStatusInfo(createDocumentOrderInfo.Id, false);
 
-                                                                            if (documentOrderInfo != null && documentOrderInfo.Status.Equals("SUCCEEDED"))
+                                                                            if (documentOrderInfo != null && "SUCCEEDED".Equals(documentOrderInfo.Status))
                                                                             {
                                                                                 // The list is local to this pair, so each pair's
                                                                                 // disclosure gets only its own order's documents.
@@ -926,7 +925,7 @@ namespace LoanHeaderPlugin
 
                                                                             DocumentOrderInfo documentOrderInfo = await this.GetDocumentOrderStatusInfo(createDocumentOrderInfo.Id, true);
 
-                                                                            if (documentOrderInfo != null && documentOrderInfo.Status.Equals("SUCCEEDED"))
+                                                                            if (documentOrderInfo != null && "SUCCEEDED".Equals(documentOrderInfo.Status))
                                                                             {
                                                                                 lock (documentList)
                                                                                 {
@@ -1380,7 +1379,7 @@ namespace LoanHeaderPlugin
                 try
                 {
                     // The GetLoanAudit URL must contain {0} for the audit id.
-                    var response = await this.httpService.GetAsync<LoanAudit>(string.Format(AppData.CdoConfig.EncompassServiceConfig.GetLoanAudit, auditId), null, false, true, false).ConfigureAwait(false);
+                    var response = await this.httpService.GetAsync<LoanAudit>(string.Format(AppData.CdoConfig.EncompassServiceConfig.GetLoanAudit, auditId), null, false, true, false);
 
                     if (response != null && response.Success && response.Data != null)
                     {
@@ -1430,7 +1429,7 @@ namespace LoanHeaderPlugin
                 dtoResponse = new LoanAuditClosing();
                 try
                 {
-                    var response = await this.httpService.GetAsync<LoanAuditClosing>(string.Format(AppData.CdoConfig.EncompassServiceConfig.GetClosingLoanAudit, auditId), null, false, true, false).ConfigureAwait(false);
+                    var response = await this.httpService.GetAsync<LoanAuditClosing>(string.Format(AppData.CdoConfig.EncompassServiceConfig.GetClosingLoanAudit, auditId), null, false, true, false);
 
                     if (response != null && response.Success && response.Data != null)
                     {
@@ -1576,7 +1575,7 @@ namespace LoanHeaderPlugin
                         ? AppData.CdoConfig.EncompassServiceConfig.GetDocumentOrderStatus
                         : AppData.CdoConfig.EncompassServiceConfig.GetClosingDocumentOrderStatus;
 
-                    var response = await this.httpService.GetAsync<DocumentOrderInfo>(string.Format(getDocumentOrderStatusAPI, documentOrderId), null, false, true, false).ConfigureAwait(false);
+                    var response = await this.httpService.GetAsync<DocumentOrderInfo>(string.Format(getDocumentOrderStatusAPI, documentOrderId), null, false, true, false);
 
                     if (response != null && response.Success && response.Data != null)
                     {
@@ -2124,7 +2123,7 @@ namespace LoanHeaderPlugin
                     // Before writing, a file over 10 MB is renamed. The last four characters of
                     // the path are replaced by "_Backup_" plus the day in MM-dd-yyyy format and
                     // ".log". For example, "plugin.log" becomes "plugin_Backup_<date>.log", and a
-                    // new file is then started.
+                    // new file is then started. A later backup on the same day adds the time.
                     var logPath = AppData.CdoConfig.EncompassServiceConfig.LogFilePath;
                     var fi = new FileInfo(logPath);
 
@@ -2133,6 +2132,8 @@ namespace LoanHeaderPlugin
                     {
                         // Generate a dated backup file name
                         string backupPath = logPath.Substring(0, logPath.Length - 4) + "_Backup_" + System.DateTime.Now.ToString("MM-dd-yyyy") + ".log";
+                        if (File.Exists(backupPath))
+                            backupPath = backupPath.Substring(0, backupPath.Length - 4) + System.DateTime.Now.ToString("_HH-mm-ss-fff") + ".log";
 
                         // Rename the existing file to the backup name
                         fi.MoveTo(backupPath);

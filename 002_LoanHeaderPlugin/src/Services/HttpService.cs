@@ -18,12 +18,6 @@ namespace Services
     /// </summary>
     public class HttpService : IHttpService
     {
-        /// <summary>
-        /// Overwritten by every call, so concurrent calls on one instance share this field; each
-        /// call uses the client it just built, and no client is disposed here.
-        /// </summary>
-        private HttpClient client = null;
-
         public async Task<ApiResponse<T>> GetAsync<T>(string apiURL, string attachmentAuth = null, bool encTokenAPI = false, bool encAPI = false, bool floAPI = false)
         {
             ApiResponse<T> response = new ApiResponse<T>();
@@ -32,11 +26,13 @@ namespace Services
             {
                 // An attachmentAuth value is honoured only when both API flags are false, since
                 // GetHttpClient checks those first.
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI, attachmentAuth);
-                HttpResponseMessage httpResponseMessage = await client.GetAsync(apiURL);
-                // Passing attachmentAuth makes a successful body come back as raw bytes in
-                // FileResult instead of deserialized Data.
-                response = await GetApiResponseAsync<T>(httpResponseMessage, attachmentAuth);
+                using (HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI, attachmentAuth))
+                using (HttpResponseMessage httpResponseMessage = await client.GetAsync(apiURL))
+                {
+                    // Passing attachmentAuth makes a successful body come back as raw bytes in
+                    // FileResult instead of deserialized Data.
+                    response = await GetApiResponseAsync<T>(httpResponseMessage, attachmentAuth);
+                }
             }
             catch (Exception ex)
             {
@@ -51,7 +47,7 @@ namespace Services
 
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
+                HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI);
                 HttpContent content;
 
                 // The token call posts form fields taken from configuration and ignores the
@@ -71,8 +67,9 @@ namespace Services
                     content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
                 }
 
-                var httpResponseMessage = await client.PostAsync(apiURL, content).ConfigureAwait(false);
-                response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                using (client)
+                using (var httpResponseMessage = await client.PostAsync(apiURL, content).ConfigureAwait(false))
+                    response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -88,11 +85,11 @@ namespace Services
             {
                 // Always takes the attachment or document-portal branch of GetHttpClient, never a
                 // loan-platform client.
-                client = GetHttpClient(false, false, false, attachmentAuth);
+                using (HttpClient client = GetHttpClient(false, false, false, attachmentAuth))
                 // new Uri needs an absolute URL here, because the attachment client has no
                 // BaseAddress to resolve against.
-                var httpResponseMessage = await client.PutAsync(new Uri(apiURL), httpContent).ConfigureAwait(false);
-                response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                using (var httpResponseMessage = await client.PutAsync(new Uri(apiURL), httpContent).ConfigureAwait(false))
+                    response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -106,25 +103,27 @@ namespace Services
             ApiResponse<T> response = new ApiResponse<T>();
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
+                HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI);
                 HttpResponseMessage httpResponseMessage;
                 HttpContent httpContent = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
 
                 // Built by hand because HttpClient on .NET Framework 4.8 has no PatchAsync.
                 HttpRequestMessage httpRequestMessage = new HttpRequestMessage(new HttpMethod("PATCH"), apiURL);
                 httpRequestMessage.Content = httpContent;
-                httpResponseMessage = await client.SendAsync(httpRequestMessage).ConfigureAwait(false);
-
-                // Unlike the other verbs, a successful PATCH skips the error-text scan and always
-                // deserializes the body as JSON.
-                if (httpResponseMessage.IsSuccessStatusCode)
+                using (client)
+                using (httpResponseMessage = await client.SendAsync(httpRequestMessage).ConfigureAwait(false))
                 {
-                    string result = await httpResponseMessage.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    response.Data = JsonConvert.DeserializeObject<T>(result);
-                    response.Success = true;
+                    // Unlike the other verbs, a successful PATCH skips the error-text scan and always
+                    // deserializes the body as JSON.
+                    if (httpResponseMessage.IsSuccessStatusCode)
+                    {
+                        string result = await httpResponseMessage.Content.ReadAsStringAsync().ConfigureAwait(false);
+                        response.Data = JsonConvert.DeserializeObject<T>(result);
+                        response.Success = true;
+                    }
+                    else
+                        response = await GetApiErrorResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
                 }
-                else
-                    response = await GetApiErrorResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -138,9 +137,9 @@ namespace Services
             ApiResponse<T> response = new ApiResponse<T>();
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
-                var httpResponseMessage = await client.DeleteAsync(apiURL).ConfigureAwait(false);
-                response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                using (HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI))
+                using (var httpResponseMessage = await client.DeleteAsync(apiURL).ConfigureAwait(false))
+                    response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -198,9 +197,10 @@ namespace Services
         }
         private async Task<ApiResponse<T>> GetApiErrorResponseAsync<T>(HttpResponseMessage httpResponseMessage)
         {
-            // Throws if the body is not JSON, such as an HTML gateway page; the caller's catch
-            // then replaces the real status code with 500.
-            LoanHeaderPlugin.Common.ErrorInfo errorInfo = JsonConvert.DeserializeObject<LoanHeaderPlugin.Common.ErrorInfo>(await httpResponseMessage.Content.ReadAsStringAsync());
+            // A body that is not JSON, such as an HTML gateway page, gives no error info.
+            LoanHeaderPlugin.Common.ErrorInfo errorInfo = null;
+            string body = await httpResponseMessage.Content.ReadAsStringAsync();
+            try { errorInfo = JsonConvert.DeserializeObject<LoanHeaderPlugin.Common.ErrorInfo>(body); } catch (JsonException) { }
 
             ApiResponse<T> apiResponse = new ApiResponse<T>() { Success = false };
 
@@ -210,12 +210,14 @@ namespace Services
             return apiResponse;
         }
         /// <summary>
-        /// The body is read again instead of reusing result; the same parse failure as above
-        /// applies.
+        /// The body is read again instead of reusing result; a body that is not JSON gives no
+        /// error info, as above.
         /// </summary>
         private async Task<ApiResponse<T>> GetApiCustomErrorResponseAsync<T>(string result, HttpResponseMessage httpResponseMessage)
         {
-            LoanHeaderPlugin.Common.ErrorInfo errorInfo = JsonConvert.DeserializeObject<LoanHeaderPlugin.Common.ErrorInfo>(await httpResponseMessage.Content.ReadAsStringAsync());
+            LoanHeaderPlugin.Common.ErrorInfo errorInfo = null;
+            string body = await httpResponseMessage.Content.ReadAsStringAsync();
+            try { errorInfo = JsonConvert.DeserializeObject<LoanHeaderPlugin.Common.ErrorInfo>(body); } catch (JsonException) { }
 
             ApiResponse<T> apiResponse = new ApiResponse<T>() { Success = false };
 
