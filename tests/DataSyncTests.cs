@@ -3,10 +3,13 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Linq;
+using System.Text;
+using EllieMae.Encompass.Automation;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using InputForm = EllieMae.Encompass.Forms.Form;
+using DataObject = EllieMae.Encompass.BusinessObjects.DataObject;
 using DropdownBox = EllieMae.Encompass.Forms.DropdownBox;
 using FormsButton = EllieMae.Encompass.Forms.Button;
 using FormsLabel = EllieMae.Encompass.Forms.Label;
@@ -152,6 +155,21 @@ namespace Tests
                 SaveBranch(run, MapBranchAfterFirstClick(run), "Select Company");
                 Assert.Equal("Please choose the valid company name", run.AnswerMessageBox());
                 Assert.Null((string)UserObject(run)["FloifyServiceConfig"]["XAPIKEY"]);
+            }
+        }
+
+        [Fact]
+        public void MapBranchSavesChoiceForUserObjectWithoutServiceSection()
+        {
+            using (var run = new HostRunner())
+            {
+                JObject config = JObject.Parse(File.ReadAllText(Path.Combine(run.Host.WorkFolder, "dataobjects", "company", "Melnetia.Floify.json")));
+                config.Remove("FloifyServiceConfig");
+                run.Ui(() => EncompassApplication.CurrentUser.SaveCustomDataObject("Melnetia.FloifyConfig.lofficer.json", new DataObject(Encoding.UTF8.GetBytes(config.ToString()))));
+                run.Ui(() => run.Host.GoToForm("Map Floify Branch"));
+                SaveBranch(run, run.Ui(() => run.Host.MainWindow.CurrentInputForm), "Melnetia Springfield");
+                Assert.Contains("Melnetia Springfield", run.AnswerMessageBox());
+                Assert.Equal("xk-springfield-7f3a1c", (string)UserObject(run)["FloifyServiceConfig"]["XAPIKEY"]);
             }
         }
 

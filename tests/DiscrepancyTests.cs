@@ -86,6 +86,7 @@ namespace Tests
         [InlineData(0, "1811", "secondHome", true, 0, "Second Home")]
         [InlineData(0, "1811", "[\"other\",\"investment\"]", true, 0, "Investment Property")]
         [InlineData(0, "1811", "[\"other\"]", true, 0, "")]
+        [InlineData(0, "1811", "vacation home", true, 0, "")]
         [InlineData(0, "1811", "SecondHome", false, 0, "Second Home")]
         [InlineData(0, "1811", "Other", false, 0, "Other")]
         [InlineData(1, "borrowerOtherIncome", "childSupport", true, 1, "Child Support")]
@@ -120,7 +121,17 @@ namespace Tests
                 Assert.Equal(3, count("LiabilitiesInfo", 0, 0, info));
                 Assert.Equal("MortgageLoan", (string)info["liabilities"][2]["DebtType"]);
                 Assert.Equal("Sole", (string)info["liabilities"][1]["Ownership"]);
+
+                JToken noLiabilities = JToken.Parse("{realEstate:[{ownership:'Sole'},{ownership:'Joint',propertyLoans:[{creditorName:'A'},{creditorName:'B'}]}]}");
+                Assert.Equal(2, count("LiabilitiesInfo", 0, 0, noLiabilities));
+                Assert.Equal("B", (string)noLiabilities["liabilities"][1]["CreditorName"]);
             }
+        }
+
+        [Fact]
+        public void YesOrNoLookupReadsBooleanTrueAsYes()
+        {
+            Assert.Equal("Yes", Call(new DiscrepancyForm(), "SetFloifyFieldInfo", new JValue(true), ShippedMapping(1), "q", "SetYesOrNoLookup", 0));
         }
 
         private static List<Fields> ShippedMapping(int tab)

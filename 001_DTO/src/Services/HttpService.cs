@@ -14,20 +14,16 @@ namespace Services
 {
     public class HttpService : IHttpService
     {
-        /// <summary>
-        /// Replaced on every call, so concurrent calls on one instance overwrite each other's
-        /// reference.
-        /// </summary>
-        private HttpClient client;
         public async Task<ApiResponse<T>> GetAsync<T>(string apiURL, bool encTokenAPI = false, bool encAPI = false, bool floAPI = false)
         {
             ApiResponse<T> response = new ApiResponse<T>();
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
-                var httpResponseMessage = await client.GetAsync(apiURL);
-
-                response = await GetApiResponseAsync<T>(httpResponseMessage);
+                using (HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI))
+                using (var httpResponseMessage = await client.GetAsync(apiURL))
+                {
+                    response = await GetApiResponseAsync<T>(httpResponseMessage);
+                }
             }
             catch (Exception ex)
             {
@@ -43,7 +39,7 @@ namespace Services
             HttpContent stringContent;
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
+                HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI);
 
                 // The token endpoint expects form-encoded fields taken from configuration, so the
                 // request argument is ignored on this path.
@@ -64,9 +60,11 @@ namespace Services
                     stringContent = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
                 }
 
-                var httpResponseMessage = await client.PostAsync(apiURL, stringContent).ConfigureAwait(false);
-
-                response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                using (client)
+                using (var httpResponseMessage = await client.PostAsync(apiURL, stringContent).ConfigureAwait(false))
+                {
+                    response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                }
             }
             catch (Exception ex)
             {
@@ -80,22 +78,25 @@ namespace Services
             ApiResponse<T> response = new ApiResponse<T>();
             try
             {
-                client = GetHttpClient(encTokenAPI, encAPI, floAPI);
+                HttpClient client = GetHttpClient(encTokenAPI, encAPI, floAPI);
                 var content = JsonConvert.SerializeObject(request);
                 var updateRequest = new HttpRequestMessage(new HttpMethod("PATCH"), apiURL);
                 updateRequest.Content = new StringContent(content, Encoding.UTF8, "application/json");
-                var patchResponse = await client.SendAsync(updateRequest).ConfigureAwait(false);
-                // Unlike the other verbs, PATCH skips the error-page body check and deserializes
-                // any success body directly.
-                if (patchResponse.IsSuccessStatusCode)
+                using (client)
+                using (var patchResponse = await client.SendAsync(updateRequest).ConfigureAwait(false))
                 {
-                    var result = await patchResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    response.Data = JsonConvert.DeserializeObject<T>(result);
-                    response.Success = true;
-                }
-                else
-                {
-                    response = await GetApiErrorResponseAsync<T>(patchResponse).ConfigureAwait(false);
+                    // Unlike the other verbs, PATCH skips the error-page body check and deserializes
+                    // any success body directly.
+                    if (patchResponse.IsSuccessStatusCode)
+                    {
+                        var result = await patchResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
+                        response.Data = JsonConvert.DeserializeObject<T>(result);
+                        response.Success = true;
+                    }
+                    else
+                    {
+                        response = await GetApiErrorResponseAsync<T>(patchResponse).ConfigureAwait(false);
+                    }
                 }
             }
             catch (Exception ex)
@@ -111,11 +112,11 @@ namespace Services
             try
             {
                 // DELETE always uses the default flags, so it can only reach the portal service.
-                client= GetHttpClient();
-
-                var httpResponseMessage = await client.DeleteAsync(apiURL).ConfigureAwait(false);
-
-                response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                using (HttpClient client = GetHttpClient())
+                using (var httpResponseMessage = await client.DeleteAsync(apiURL).ConfigureAwait(false))
+                {
+                    response = await GetApiResponseAsync<T>(httpResponseMessage).ConfigureAwait(false);
+                }
             }
             catch (Exception ex)
             {

@@ -114,9 +114,9 @@ namespace WeldaNia {
 
                     case "SetYesOrNoLookup":
 
-                        // Compares against the JSON text "true", so only a true boolean gives
-                        // "Yes"; false, null or any other value gives "No".
-                        FieldInfo = floifyField.ToString() == "true" ? "Yes" : "No";
+                        // A true boolean prints as "True", so the text is compared ignoring
+                        // case; false, null or any other value gives "No".
+                        FieldInfo = floifyField.ToString().Equals("true", StringComparison.OrdinalIgnoreCase) ? "Yes" : "No";
 
                         break;
                     case "SetBankrupcyType":

@@ -71,12 +71,12 @@ namespace WeldaNia
                     {
                         // When no option matches the whole string, mapInfo is treated as JSON, for
                         // example an array of selected values, and the first option whose
-                        // FloifyValue equals any element wins. JToken.Parse throws on text that is
-                        // not valid JSON, and nothing here catches it, so the exception reaches
-                        // the caller.
+                        // FloifyValue equals any element wins. Plain text that is not JSON
+                        // matches nothing.
                         if (!string.IsNullOrEmpty(mapInfo))
                         {
-                            JToken mapDecmoGraphicInfo = JToken.Parse(mapInfo);
+                            JToken mapDecmoGraphicInfo = null;
+                            try { mapDecmoGraphicInfo = JToken.Parse(mapInfo); } catch (JsonReaderException) { }
                             if (mapDecmoGraphicInfo != null)
                             {
                                 var match = mappingFields[j].Options.Where(x => mapDecmoGraphicInfo.Any(y => y != null && x.FloifyValue == y.ToString())).FirstOrDefault();

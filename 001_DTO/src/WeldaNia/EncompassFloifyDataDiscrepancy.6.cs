@@ -88,10 +88,8 @@ namespace WeldaNia
                 {
                     List<JToken> realEstate = multipleFlows1003Info[i].SelectToken("realEstate").ToList();
 
-                    // SelectMany over the property token never returns null, so this branch is
-                    // always entered and the following SelectToken("propertyLoans") is what
-                    // actually decides whether the loop body runs.
-                    if (realEstate[k].SelectMany(x => x.SelectToken("propertyLoans")) != null)
+                    // A property without loans, such as one owned outright, is skipped.
+                    if (realEstate[k].SelectToken("propertyLoans") != null)
                     {
                         List<JToken> propertyLoan = realEstate[k].SelectToken("propertyLoans").ToList();
 
@@ -124,18 +122,23 @@ namespace WeldaNia
                                             AppData.AuthResponse = await GetEncompassAuthToken();
                                             loanAPI = await GeLoanInfoAPI(loanId, AppData.AuthResponse);
                                         }
-                                        var reoProperty = new
+                                        // A failed loan fetch returns no Applications, and
+                                        // nothing is linked.
+                                        if (loanAPI != null && loanAPI.Applications != null)
                                         {
-                                            id = loanAPI.Applications[i].ReoProperties[k].Id,
-                                            type = "ReoProperty"
-                                        };
-                                        var linkedLiability = new
-                                        {
-                                            id = loanAPI.Applications[i].Vols[loanMapIndex - 1].Id,
-                                            linkedLiability = reoProperty
-                                        };
+                                            var reoProperty = new
+                                            {
+                                                id = loanAPI.Applications[i].ReoProperties[k].Id,
+                                                type = "ReoProperty"
+                                            };
+                                            var linkedLiability = new
+                                            {
+                                                id = loanAPI.Applications[i].Vols[loanMapIndex - 1].Id,
+                                                linkedLiability = reoProperty
+                                            };
 
-                                        reoLinkedLiabilities.Add(linkedLiability);
+                                            reoLinkedLiabilities.Add(linkedLiability);
+                                        }
                                     }
                                 }
                                 loanMapIndex++;
@@ -222,9 +225,10 @@ namespace WeldaNia
                     {
                         // The path is expected to end in ".log"; for "C:\logs\sync.log" this
                         // yields "C:\logs\sync_Backup_05-14-2024.log" with the current date. A
-                        // second rollover on the same day targets an existing file, MoveTo throws
-                        // and the catch drops that log entry.
+                        // second rollover on the same day adds the time to the name.
                         string backupPath = sLogPath.Substring(0, sLogPath.Length - ".log".Length) + "_Backup_" + DateTime.Now.ToString("MM-dd-yyyy") + ".log";
+                        if (File.Exists(backupPath))
+                            backupPath = backupPath.Substring(0, backupPath.Length - ".log".Length) + DateTime.Now.ToString("_HH-mm-ss-fff") + ".log";
                         fileInfo.MoveTo(backupPath);
                     }
                     using (StreamWriter sw = new StreamWriter(sLogPath, true))

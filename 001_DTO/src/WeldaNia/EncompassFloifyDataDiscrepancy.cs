@@ -262,75 +262,82 @@ namespace WeldaNia
             // Switching the loan's current borrower pair makes every later field read in this
             // method, and in the binders it calls, return pair i's data.
             loanData.SetBorrowerPair(borrowerPairs[i]);
-            string borrowerPairId = borrowerPairs[i].Borrower != null ? borrowerPairs[i].Borrower.EID : string.Empty;
-
-            if (!string.IsNullOrEmpty(borrowerPairId))
+            try
             {
-                // On the first pass each pair gets its tab button. On later calls the tab is only
-                // marked as selected.
-                if (bPairTabDiscrepancyChk)
-                    BindButtonControls(i, borrowerPairs[i]);
-                else
-                    pairTabSelected[i] = true;
+                string borrowerPairId = borrowerPairs[i].Borrower != null ? borrowerPairs[i].Borrower.EID : string.Empty;
 
-                if (flows.Count > 0)
+                if (!string.IsNullOrEmpty(borrowerPairId))
                 {
-                    // A flow is linked to a pair only through the first entry of its
-                    // borrowerPairs, matched against the borrower's EID. If nothing matches,
-                    // flowId stays null and the "doesn't match" message is shown.
-                    flowId = floifyBorrowerPairsInfo.FirstOrDefault(x => x.borrowerPairs[0].losBorrowerPairId == borrowerPairId)?.loanId;
-                }
-                if (!string.IsNullOrEmpty(flowId))
-                {
-                    // A failed download returns a plain object, the cast yields null, and the
-                    // download-failed branch handles it.
-                    flow1003Info = await Download1003(flowId, loanNumber) as JObject;
-                    if (flow1003Info != null && flow1003Info["loanInfo"] != null)
+                    // On the first pass each pair gets its tab button. On later calls the tab is only
+                    // marked as selected.
+                    if (bPairTabDiscrepancyChk)
+                        BindButtonControls(i, borrowerPairs[i]);
+                    else
+                        pairTabSelected[i] = true;
+
+                    if (flows.Count > 0)
                     {
-                        // Each pair's 1003 data is kept only on the first pass, so revisiting a
-                        // tab does not add duplicates.
-                        if (bPairTabDiscrepancyChk)
-                            multipleFlows1003Info[i] = flow1003Info;
-                        discrepancy = false;
-
-                        int j = i + 1;
-                        // Pair binding runs only when the second mapping entry is the "Pair 1"
-                        // tab. Any other layout is reported as a missing mapping.
-                        if (encompassFloifyMapping.EncompassFloifyMapping[1].TabName == "Pair 1")
+                        // A flow is linked to a pair only through the first entry of its
+                        // borrowerPairs, matched against the borrower's EID. If nothing matches,
+                        // flowId stays null and the "doesn't match" message is shown.
+                        flowId = floifyBorrowerPairsInfo.FirstOrDefault(x => x.borrowerPairs[0].losBorrowerPairId == borrowerPairId)?.loanId;
+                    }
+                    if (!string.IsNullOrEmpty(flowId))
+                    {
+                        // A failed download returns a plain object, the cast yields null, and the
+                        // download-failed branch handles it.
+                        flow1003Info = await Download1003(flowId, loanNumber) as JObject;
+                        if (flow1003Info != null && flow1003Info["loanInfo"] != null)
                         {
-                            //Update Loan Info tab
-                            if (i == 0 && !updatedLoanInfo)
-                            {
-                                await BindControls(i, pnlLoan, encompassFloifyMapping);
-                                updatedLoanInfo = true;
-                            }
+                            // Each pair's 1003 data is kept only on the first pass, so revisiting a
+                            // tab does not add duplicates.
+                            if (bPairTabDiscrepancyChk)
+                                multipleFlows1003Info[i] = flow1003Info;
                             discrepancy = false;
-                            await BindPairControls(j, encompassFloifyMapping, loanData.GetNumberOfURLAAlternateNames(true), bPairTabDiscrepancyChk);
+
+                            int j = i + 1;
+                            // Pair binding runs only when the second mapping entry is the "Pair 1"
+                            // tab. Any other layout is reported as a missing mapping.
+                            if (encompassFloifyMapping.EncompassFloifyMapping[1].TabName == "Pair 1")
+                            {
+                                //Update Loan Info tab
+                                if (i == 0 && !updatedLoanInfo)
+                                {
+                                    await BindControls(i, pnlLoan, encompassFloifyMapping);
+                                    updatedLoanInfo = true;
+                                }
+                                discrepancy = false;
+                                await BindPairControls(j, encompassFloifyMapping, loanData.GetNumberOfURLAAlternateNames(true), bPairTabDiscrepancyChk);
+                            }
+                            else
+                            {
+                                BindValidationMappingText("Mapping configuration is missing. Please contact your Encompass Admin to fix it", j);
+                            }
                         }
                         else
                         {
-                            BindValidationMappingText("Mapping configuration is missing. Please contact your Encompass Admin to fix it", j);
+                            BindValidationMappingText($"Download failed. Loan#={loanNumber} does not exist.", i + 1);
+                            DisableLoader();
                         }
                     }
                     else
                     {
-                        BindValidationMappingText($"Download failed. Loan#={loanNumber} does not exist.", i + 1);
-                        DisableLoader();
+                        BindValidationMappingText("Borrower Pair Id doesn't match with Borrower Pair", i + 1);
                     }
                 }
                 else
                 {
-                    BindValidationMappingText("Borrower Pair Id doesn't match with Borrower Pair", i + 1);
+                    Alert($"An error occurred while fetcing the Borrower PairId. Please contact your System Administrator.");
+                    DisableLoader();
                 }
             }
-            else
+            finally
             {
-                Alert($"An error occurred while fetcing the Borrower PairId. Please contact your System Administrator.");
-                DisableLoader();
+                // Restores the pair that was current when the form loaded. It runs on every path,
+                // including the failure branches and exceptions, so the loan is never left on a
+                // different pair.
+                loanData.SetBorrowerPair(CurrentBPair);
             }
-            // Restores the pair that was current when the form loaded. It runs on every path,
-            // including the failure branches, so the loan is never left on a different pair.
-            loanData.SetBorrowerPair(CurrentBPair);
 
         }
 
@@ -383,7 +390,7 @@ namespace WeldaNia
             try
             {
                 string apiUrl = string.Format(DTO.AppData.CdoConfig.FloifyServiceConfig.RetrieveLoanFlows, losLoanFileNumber);
-                ApiResponse<object> flowsResponse = await httpService.GetAsync<object>(apiUrl, false, false, true).ConfigureAwait(false);
+                ApiResponse<object> flowsResponse = await httpService.GetAsync<object>(apiUrl, false, false, true);
 
                 // The portal can report a business error inside a successful response. The raw
                 // text is checked for "error" and for an empty JSON array before it is treated as
@@ -435,7 +442,7 @@ namespace WeldaNia
                 string apiURL = string.Format(DTO.AppData.CdoConfig.FloifyServiceConfig.Download1003, flowId);
                 ApiResponse<object> flowInfoResponse = await httpService.GetAsync<object>(apiURL, false, false, true);
 
-                if (flowInfoResponse.Success && flowInfoResponse.Data != null)
+                if (flowInfoResponse.Success && flowInfoResponse.Data != null && !flowInfoResponse.Data.ToString().Contains("error") && !flowInfoResponse.Data.ToString().Equals("[]"))
                 {
                     flowInfo = flowInfoResponse.Data;
                     LogMessage("INFO", $"Downloading 1003 of a loan flow: {flowId}", true);

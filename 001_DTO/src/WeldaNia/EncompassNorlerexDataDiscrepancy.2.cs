@@ -37,7 +37,7 @@ namespace WeldaNia
                     {
                         // A section header is drawn only on the row holding the "isCurrent"
                         // subfield, so each employment block gets one header; "Y" marks it current
-                        // and "N" previous.
+                        // and "N" with an end date previous.
                         if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath == "isCurrent" && flowFieldInfo == "Y")
                         {
                             // j == 49 selects the borrower header text; any other j gets the
@@ -46,7 +46,7 @@ namespace WeldaNia
                             // Shifts later controls down so they sit below the header just added.
                             AdjustPositionY(i, false);
                         }
-                        else if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath == "isCurrent" && flowFieldInfo == "N" && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.FloifyJsonPath == "endDate") != null && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.FloifyJsonPath == "endDate").ToString() != string.Empty)
+                        else if (mappingFields.Find(x => x.FieldId == encFieldId).SubFields[yy].FloifyJsonPath == "isCurrent" && flowFieldInfo == "N" && mappingFields.Find(x => x.FieldId == encFieldId).SubFields.Find(y => y.FloifyJsonPath == "endDate") != null && !string.IsNullOrEmpty(norlerexField[xx].SelectToken("endDate")?.ToString()))
                         {
                             lblSectionHeader = BindHeader(ctrlId, i, j, xx, mappingFields, empHeader: (j == 49) ? "1b. Previous Employment and Income - Borrower" : "1b.Previous Employment and Income - CoBorrower", yy: yy);
                             AdjustPositionY(i, false);

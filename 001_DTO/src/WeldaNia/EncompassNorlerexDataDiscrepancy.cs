@@ -202,8 +202,7 @@ namespace WeldaNia
                     }
                     ((EllieMae.Encompass.Forms.ContentControl)sender).ForeColor = Color.FromArgb(34, 34, 34);
                     ((EllieMae.Encompass.Forms.ContentControl)sender).BackColor = Color.FromArgb(212, 224, 243);
-                    // If an exception is thrown, the catch skips these lines, so the loader stays
-                    // visible.
+                    // If an exception is thrown, the catch hides the loader instead.
                     this.loaderControl.Visible = false;
                     this.loaderLabel.Visible = false;
                 }
@@ -211,6 +210,7 @@ namespace WeldaNia
             catch (System.Exception ex)
             {
                 this.Alert("An error occurred while loading the form. Please contact your System Administrator.");
+                this.DisableLoader();
             }
         }
 
@@ -412,14 +412,13 @@ namespace WeldaNia
                         objectList1.AddRange((IEnumerable<object>)flow1003Info.SelectToken("liabilities").ToList<JToken>());
                     }
                     // The SelectMany check never yields null, so this branch runs whenever
-                    // "realEstate" exists; an entry without "propertyLoans" makes the SelectToken
-                    // below return null and the ToList call throw.
+                    // "realEstate" exists; an entry without "propertyLoans" adds no rows.
                     if (flow1003Info.SelectToken("realEstate") != null && ((IEnumerable<JToken>)flow1003Info.SelectToken("realEstate").ToList<JToken>()).SelectMany<JToken, JToken>((Func<JToken, IEnumerable<JToken>>)(x => x.SelectToken("propertyLoans"))) != null)
                     {
                         List<JToken> list2 = flow1003Info.SelectToken("realEstate").ToList<JToken>();
                         for (int index = 0; index < list2.Count<JToken>(); ++index)
                         {
-                            List<JToken> list3 = list2[index].SelectToken("propertyLoans").ToList<JToken>();
+                            List<JToken> list3 = list2[index].SelectToken("propertyLoans")?.ToList<JToken>();
                             if (list3 != null)
                             {
                                 foreach (JToken jtoken1 in list3)
@@ -447,12 +446,14 @@ namespace WeldaNia
                     }
                     // This rewrites the "liabilities" token in the caller's flow1003Info, so later
                     // code reading that token sees the merged list of liabilities plus property
-                    // loans. It needs "liabilities" to exist; if only real-estate loans were
-                    // found, newValue is null and Replace throws.
+                    // loans. If only real-estate loans were found, "liabilities" is added.
                     if (objectList1 != null && objectList1.Count > 0)
                     {
                         JToken newValue = flow1003Info.SelectToken("liabilities");
-                        newValue.Replace(JToken.FromObject((object)objectList1));
+                        if (newValue != null)
+                            newValue.Replace(JToken.FromObject((object)objectList1));
+                        else
+                            flow1003Info["liabilities"] = JToken.FromObject((object)objectList1);
                     }
                     // Example: 2 loan liabilities against 3 Norlerex liabilities plus 2 property
                     // loans give 5 rows.

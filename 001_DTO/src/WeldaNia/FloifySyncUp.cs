@@ -40,6 +40,8 @@ namespace WeldaNia
         private GroupBox groupBoxBP5 = null;
         private GroupBox groupBoxBP6 = null;
         private GroupBox groupBoxCBP1 = null;
+        // The co-borrower boxes DisableGroupBox hid, which stay hidden when their pair is shown.
+        private bool[] coBorrowerBoxHidden = new bool[6];
         private GroupBox groupBoxCBP2 = null;
         private GroupBox groupBoxCBP3 = null;
         private GroupBox groupBoxCBP4 = null;
@@ -288,7 +290,7 @@ namespace WeldaNia
             List<FlowResponse> flows = new List<FlowResponse>();
             string apiURL = string.Empty;
             apiURL = string.Format(DTO.AppData.CdoConfig.FloifyServiceConfig.RetrieveLoanFlows, losLoanFileNumber);
-            ApiResponse<object> flowsResponse = await httpService.GetAsync<object>(apiURL, false, false, true).ConfigureAwait(false);
+            ApiResponse<object> flowsResponse = await httpService.GetAsync<object>(apiURL, false, false, true);
             // The response is classified by its text. An array containing "error" takes the error
             // branch, and the literal "[]" means no flows were found. Either case sets disCrepancy
             // and returns an empty list.
@@ -539,7 +541,7 @@ namespace WeldaNia
                     using (Bitmap bitmap = new Bitmap(Properties.Resource.Icon_material_error))
                     {
                         bitmap.Save(ms, ImageFormat.Png);
-                        discrepancyImageStr = System.Convert.ToBase64String(ms.GetBuffer()); //Get Base64
+                        discrepancyImageStr = System.Convert.ToBase64String(ms.ToArray()); //Get Base64
                     }
                 }
 
@@ -548,7 +550,7 @@ namespace WeldaNia
                     using (Bitmap bitmap = new Bitmap(Properties.Resource.Icon_awesome_check_circle))
                     {
                         bitmap.Save(ms, ImageFormat.Png);
-                        successImageStr = System.Convert.ToBase64String(ms.GetBuffer()); //Get Base64
+                        successImageStr = System.Convert.ToBase64String(ms.ToArray()); //Get Base64
                     }
                 }
             }
@@ -1066,6 +1068,7 @@ namespace WeldaNia
         private void DisableGroupBox(int i)
         {
             //Add Disable Group for Co-Borrower if not available
+            coBorrowerBoxHidden[i] = true;
             switch (i)
             {
                 case 0:
@@ -1110,6 +1113,10 @@ namespace WeldaNia
                     {
                         for (int i = 0; i < borrowerPairsCount; i++)
                         {
+                            // A pair skipped at load (no borrower EID) has no request and is
+                            // skipped here too.
+                            if (request[i] == null)
+                                continue;
                             //002193-2392: Email is required and cannot be synced to Floify
                             if (!string.IsNullOrEmpty(request[i].mail))
                             {
@@ -1415,14 +1422,14 @@ namespace WeldaNia
                 // Pair 1's boxes are always built when the form loads, so they are not
                 // null-checked. The other pairs may not exist.
                 groupBoxBP1.Visible = groupBoxBP1.Enabled = pair1;
-                groupBoxCBP1.Visible = groupBoxCBP1.Enabled = pair1;
+                groupBoxCBP1.Visible = groupBoxCBP1.Enabled = pair1 && !coBorrowerBoxHidden[0];
                 //Conditional panel settings
                 if (groupBoxBP2 != null)
                 {
                     groupBoxBP2.Visible = groupBoxBP2.Enabled = pair2;//enables by default on show
                     if (groupBoxCBP2 != null)
                     {
-                        groupBoxCBP2.Visible = groupBoxCBP2.Enabled = pair2;
+                        groupBoxCBP2.Visible = groupBoxCBP2.Enabled = pair2 && !coBorrowerBoxHidden[1];
                     }
                 }
 
@@ -1431,7 +1438,7 @@ namespace WeldaNia
                     groupBoxBP3.Visible = groupBoxBP3.Enabled = pair3;//enables by default on show
                     if (groupBoxCBP3 != null)
                     {
-                        groupBoxCBP3.Visible = groupBoxCBP3.Enabled = pair3;
+                        groupBoxCBP3.Visible = groupBoxCBP3.Enabled = pair3 && !coBorrowerBoxHidden[2];
                     }
                 }
 
@@ -1440,7 +1447,7 @@ namespace WeldaNia
                     groupBoxBP4.Visible = groupBoxBP4.Enabled = pair4;//enables by default on show
                     if (groupBoxCBP4 != null)
                     {
-                        groupBoxCBP4.Visible = groupBoxCBP4.Enabled = pair4;
+                        groupBoxCBP4.Visible = groupBoxCBP4.Enabled = pair4 && !coBorrowerBoxHidden[3];
                     }
                 }
 
@@ -1449,7 +1456,7 @@ namespace WeldaNia
                     groupBoxBP5.Visible = groupBoxBP5.Enabled = pair5;//enables by default on show
                     if (groupBoxCBP5 != null)
                     {
-                        groupBoxCBP5.Visible = groupBoxCBP5.Enabled = pair5;
+                        groupBoxCBP5.Visible = groupBoxCBP5.Enabled = pair5 && !coBorrowerBoxHidden[4];
                     }
                 }
 
@@ -1458,7 +1465,7 @@ namespace WeldaNia
                     groupBoxBP6.Visible = groupBoxBP6.Enabled = pair6;//enables by default on show
                     if (groupBoxCBP6 != null)
                     {
-                        groupBoxCBP6.Visible = groupBoxCBP6.Enabled = pair6;
+                        groupBoxCBP6.Visible = groupBoxCBP6.Enabled = pair6 && !coBorrowerBoxHidden[5];
                     }
                 }
             }

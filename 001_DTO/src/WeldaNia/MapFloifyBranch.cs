@@ -65,7 +65,7 @@ namespace WeldaNia
                         }
                         // Preselects the branch whose XAPIKEY equals the key saved last time, so
                         // reopening the form shows the current choice.
-                        if (AppData.CdoConfig.FloifyServiceConfig != null && AppData.CdoConfig.FloifyServiceConfig.XAPIKEY != null && !string.IsNullOrEmpty(AppData.CdoConfig.BranchConfig.Where(x => x.XAPIKEY == AppData.CdoConfig.FloifyServiceConfig.XAPIKEY).FirstOrDefault().CompanyName))
+                        if (AppData.CdoConfig.FloifyServiceConfig != null && AppData.CdoConfig.FloifyServiceConfig.XAPIKEY != null && !string.IsNullOrEmpty(AppData.CdoConfig.BranchConfig.Where(x => x.XAPIKEY == AppData.CdoConfig.FloifyServiceConfig.XAPIKEY).FirstOrDefault()?.CompanyName))
                         {
                             DropdownOption field = new DropdownOption(AppData.CdoConfig.BranchConfig.Where(x => x.XAPIKEY == AppData.CdoConfig.FloifyServiceConfig.XAPIKEY).FirstOrDefault().CompanyName);
                             int index = ddlBranch.Options.IndexOf(field);
@@ -108,6 +108,8 @@ namespace WeldaNia
             {
                 // The first branch with the chosen name supplies both values; with duplicate names
                 // later entries are ignored, and with no match both become null.
+                if (AppData.CdoConfig.FloifyServiceConfig == null)
+                    AppData.CdoConfig.FloifyServiceConfig = new FloifyServiceConfig();
                 AppData.CdoConfig.FloifyServiceConfig.Authorization = AppData.CdoConfig.BranchConfig.Where(x => x.CompanyName == ddlBranch.Value).Select(y => y.Authorization).FirstOrDefault();
                 AppData.CdoConfig.FloifyServiceConfig.XAPIKEY = AppData.CdoConfig.BranchConfig.Where(x => x.CompanyName == ddlBranch.Value).Select(y => y.XAPIKEY).FirstOrDefault();
                 SaveCustomDataObject();
