@@ -40,13 +40,13 @@ namespace WeldaNia
         private GroupBox groupBoxBP5 = null;
         private GroupBox groupBoxBP6 = null;
         private GroupBox groupBoxCBP1 = null;
-        // The co-borrower boxes DisableGroupBox hid, which stay hidden when their pair is shown.
-        private bool[] coBorrowerBoxHidden = new bool[6];
         private GroupBox groupBoxCBP2 = null;
         private GroupBox groupBoxCBP3 = null;
         private GroupBox groupBoxCBP4 = null;
         private GroupBox groupBoxCBP5 = null;
         private GroupBox groupBoxCBP6 = null;
+        // The co-borrower boxes DisableGroupBox hid, which stay hidden when their pair is shown.
+        private bool[] coBorrowerBoxHidden = new bool[6];
 
         private Button btnControlPair1 = null;
         private Button btnControlPair2 = null;
